@@ -208,7 +208,7 @@ namespace GARVILIO
             : base(sc, name)
         {
             ClassName = "door";
-            settype(Object_Type.DOOR);
+            settype(Object_Type.OT_DOOR);
 
         }
 

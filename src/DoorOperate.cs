@@ -635,7 +635,7 @@ namespace GARVILIO
             // is that centre projected onto the wall axis.
             PointH middlepoint = new PointH((PT0.X + ptmiddle.X) / 2, (PT0.Y + ptmiddle.Y) / 2);
             PointH orgmiddlePT = CalTool.GetClosePt(wall.getStartpoint(), wall.getEndpoint(), middlepoint, true);
-            m_cur.VALLELIA_Setscale((float)lenth, dvalue, middlepoint);
+            m_cur.YYF_Setscale((float)lenth, dvalue, middlepoint);
 
             m_cur.insertPt = orgmiddlePT;
             m_cur.lineToDoor();
@@ -676,7 +676,7 @@ namespace GARVILIO
                     distance = distance + m_cur.Doorwidth / 2;
                     PointH newpt = CalTool.Get_PointMovePoint(p1, p2, distance);
                     PointH newbefore = m_cur.insertPt.Clone();
-                    m_cur.VALLELIA_Move(newpt, newbefore);
+                    m_cur.YYF_Move(newpt, newbefore);
                     m_cur.insertPt = newpt;
                     New_MoveTiHuanMen(newpt.X - newbefore.X, newpt.Y - newbefore.Y);
                     m_cur.lineToDoor();
@@ -720,7 +720,7 @@ namespace GARVILIO
                     distance = distance + m_cur.Doorwidth / 2;
                     PointH newpt = CalTool.Get_PointMovePoint(end, begin, distance);
                     PointH newbefore = m_cur.insertPt.Clone();
-                    m_cur.VALLELIA_Move(newpt,newbefore);
+                    m_cur.YYF_Move(newpt,newbefore);
                     m_cur.insertPt = newpt;
                     New_MoveTiHuanMen(newpt.X - newbefore.X, newpt.Y - newbefore.Y);
                     m_cur.lineToDoor();
@@ -826,12 +826,12 @@ namespace GARVILIO
 
                     // Hitting an edge drags a handle to resize the door. Hitting the inside drags
                     // the whole door.
-                    if (hitinfo.m_hitstate == HIT_STATE.HS_EDG)
+                    if (hitinfo.m_hitstate == HIT_STATE.HIT_EDGE)
                     {
                         m_state = DOOR_CREATE_STATE.Door_Move_Point;
                         VALLELIA_CurDoor_Point = hitinfo.m_hitpoint;
                     }
-                    else if (hitinfo.m_hitstate == HIT_STATE.HS_INNER)
+                    else if (hitinfo.m_hitstate == HIT_STATE.HIT_BODY)
                     {
                         m_state = DOOR_CREATE_STATE.Door_Move_Body;
                         m_cur.New_GetDetailValue();

@@ -1,0 +1,51 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using CYNENORWall;
+using GARVILIO;
+using ScenseBase;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GARVILIO.Tests
+{
+    /// <summary>
+    /// A plan as the host sets it up: a scene on a panel that is never shown, with the door tool.
+    /// </summary>
+    internal class Plan
+    {
+        public Scene Scene = new Scene(new Panel { Width = 800, Height = 600 });
+        public DoorOperate Tool = new DoorOperate();
+
+        public Plan()
+        {
+            Scene.addoperate(Tool);
+        }
+
+        public Wall AddWall(float x1, float y1, float x2, float y2)
+        {
+            Wall wall = new Wall(Scene, new PointH(x1, y1), new PointH(x2, y2), 240);
+            Scene.addObject(wall, false);
+            return wall;
+        }
+
+        public DOOR[] Doors
+        {
+            get { return Scene.getcurhouse().m_objects.OfType<DOOR>().ToArray(); }
+        }
+
+        /// <summary>
+        /// A style picked from the tool bar, a mouse move to (x, y) and a left click there.
+        /// </summary>
+        public DOOR Place(string style, int x, int y)
+        {
+            Scene.setcuroperate("DoorOperate");
+            Tool.mousemove(style, Point.Empty, MOUSE_TYPE.MOUSE_MOVE);
+            Scene.mousemove(MOUSE_TYPE.MOUSE_MOVE, x, y);
+            Scene.mousedown(MOUSE_TYPE.MOUSE_LBUTTONDOWN, x, y);
+            Scene.mouseup(MOUSE_TYPE.MOUSE_LBUTTONUP, x, y);
+            return Doors.LastOrDefault();
+        }
+    }
+}
