@@ -146,6 +146,7 @@ namespace GARVILIO
             if (m_cur == null)
             {
                 m_scene.finshEnd();
+                return;
             }
             m_state = DOOR_CREATE_STATE.DOOR_CREATE_DRAW;
         }

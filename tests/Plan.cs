@@ -23,9 +23,9 @@ namespace GARVILIO.Tests
             Scene.addoperate(Tool);
         }
 
-        public Wall AddWall(float x1, float y1, float x2, float y2)
+        public Wall AddWall(float x1, float y1, float x2, float y2, float thickness = 240)
         {
-            Wall wall = new Wall(Scene, new PointH(x1, y1), new PointH(x2, y2), 240);
+            Wall wall = new Wall(Scene, new PointH(x1, y1), new PointH(x2, y2), thickness);
             Scene.addObject(wall, false);
             return wall;
         }
