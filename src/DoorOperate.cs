@@ -615,8 +615,8 @@ namespace GARVILIO
             //鼠标点在另外的墙边线上，PT3为另外端点
             PointH ptmiddle = CalTool.GetClosePt(PT3, PT2, cur, true);        //垂点
             double lenth = CalTool.GetLineLength(ptmiddle, PT3);
-            // Widths over 250 are ignored, so the drag stops there.
-            if (lenth > 250)
+            // Widths under 250 are ignored, so the drag stops there.
+            if (lenth < 250)
             {
                 return;
             }

@@ -276,8 +276,12 @@ namespace ScenseBase
             New_ClickMessage.ShowElement = true;
             if (m_propertybar != null)
             {
-                m_propertybar.SelectedObject = New_ClickMessage;
-                m_propertybar.Refresh();
+                // The caller fills the values after this call, so the bar reads them afterwards.
+                m_propertybar.BeginInvoke((MethodInvoker)delegate
+                {
+                    m_propertybar.SelectedObject = New_ClickMessage;
+                    m_propertybar.Refresh();
+                });
             }
         }
 

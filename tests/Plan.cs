@@ -1,6 +1,8 @@
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using CYNENORWall;
 using GARVILIO;
 using ScenseBase;
@@ -46,6 +48,40 @@ namespace GARVILIO.Tests
             Scene.mousedown(MOUSE_TYPE.MOUSE_LBUTTONDOWN, x, y);
             Scene.mouseup(MOUSE_TYPE.MOUSE_LBUTTONUP, x, y);
             return Doors.LastOrDefault();
+        }
+
+        /// <summary>
+        /// The left button pressed at (x0, y0), moved to (x1, y1) and released there.
+        /// </summary>
+        public void Drag(int x0, int y0, int x1, int y1)
+        {
+            Scene.mousedown(MOUSE_TYPE.MOUSE_LBUTTONDOWN, x0, y0);
+            Scene.mousemove(MOUSE_TYPE.MOUSE_MOVE, x1, y1);
+            Scene.mouseup(MOUSE_TYPE.MOUSE_LBUTTONUP, x1, y1);
+        }
+
+        /// <summary>
+        /// Text typed into a dimension box, then Enter.
+        /// </summary>
+        public static void Type(TextBox box, string text)
+        {
+            box.Text = text;
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
+        }
+
+        /// <summary>
+        /// The door saved, and read into a new object in its place as the host's file open does.
+        /// </summary>
+        public DOOR Reload(DOOR door)
+        {
+            XmlNode node = door.savetoxml(new XmlDocument());
+            Scene.getcurhouse().delObject(door);
+            door.getWall().RemoveDoor(door);
+            DOOR loaded = (DOOR)Tool.instanceobject();
+            Assert.True(loaded.loadfromxml(node));
+            Scene.addObject(loaded, false);
+            loaded.ActCommand("init");
+            return loaded;
         }
     }
 }
