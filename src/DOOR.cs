@@ -689,6 +689,10 @@ namespace GARVILIO
                 frm.setdoor(this,m_scene);
                 if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
+                    scale(m_width / Door.BodyRect.Width, m_thickness / Door.BodyRect.Height);
+                    lineToDoor();
+                    m_wall.DoorToPts();
+                    m_scene.draw();
                 }
 
                 
@@ -701,6 +705,12 @@ namespace GARVILIO
                 kmfmr.setKK(this,m_scene);
                 if (kmfmr.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
+                    // 最大宽度 moves only the insert point, so the body is brought to it.
+                    scale(m_width / Door.BodyRect.Width, m_thickness / Door.BodyRect.Height);
+                    Move(m_insertpoint);
+                    lineToDoor();
+                    m_wall.DoorToPts();
+                    m_scene.draw();
                 }
                     
             }

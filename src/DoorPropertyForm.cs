@@ -347,6 +347,10 @@ namespace GARVILIO
 			textboxGNDheight.Text=m_door.elev.ToString();
 			textboxheight.Text=m_door.DoorHeight.ToString();
 			textBoxthickness.Text=m_door.DoorThickness.ToString();
+			CHKboxthreshold.Checked = m_door.Sill_IsExists == 1;
+			textBoxthresholdheight.Text = m_door.Sill_height.ToString();
+			checkBoxdoorcap.Checked = m_door.Frame_IsExists == 1;
+			textBoxdoorcap.Text = m_door.Frame_width.ToString();
 			//加入门窗距离墙体端点的信息
 			float leftdim = (float)CalTool.GetLineLength(m_door.getWall().getStartpoint(),m_door.insertPt)-m_door.Doorwidth/2.0f;
 			float rightdim = (float)CalTool.GetLineLength(m_door.getWall().getEndpoint(),m_door.insertPt)-m_door.Doorwidth/2.0f;
@@ -376,6 +380,10 @@ namespace GARVILIO
 			m_door.elev = float.Parse(textboxGNDheight.Text);
 			m_door.DoorHeight = float.Parse(textboxheight.Text);
 			m_door.DoorThickness=float.Parse(textBoxthickness.Text);
+			m_door.Sill_IsExists = CHKboxthreshold.Checked ? 1 : 0;
+			m_door.Sill_height = float.Parse(textBoxthresholdheight.Text);
+			m_door.Frame_IsExists = checkBoxdoorcap.Checked ? 1 : 0;
+			m_door.Frame_width = float.Parse(textBoxdoorcap.Text);
 		}
 
         /// <summary>
@@ -389,19 +397,6 @@ namespace GARVILIO
                 return;
             if (radioButtonleftdim.Checked == false)
                 return;
-            float dim2;
-            // Reads the door's current position before moving it, so the right box shows the
-            // distance from the end point as it was before this change.
-            dim2 = (float)CalTool.GetLineLength(m_door.getWall().getEndpoint(), m_door.insertPt) - m_door.Doorwidth / 2.0f;
-            if ((decimal)dim2 < numericUpDownrightdim.Minimum)
-            {
-                numericUpDownrightdim.Minimum = (decimal)dim2;
-            }
-            if ((decimal)dim2 > numericUpDownrightdim.Maximum)
-            {
-                numericUpDownrightdim.Maximum = (decimal)dim2;
-            }
-            numericUpDownrightdim.Value = (decimal)dim2;
             //计算插入点动态移动
             float length, xdim, ydim;
             length = (float)CalTool.GetLineLength(m_door.insertPt, m_door.getWall().getStartpoint());
@@ -423,6 +418,19 @@ namespace GARVILIO
             // is redrawn.
             m_door.lineToDoor();
             m_door.getWall().DoorToPts();
+            float dim2;
+            // Reads the door's new position, so the right box shows the distance from the end
+            // point after this change.
+            dim2 = (float)CalTool.GetLineLength(m_door.getWall().getEndpoint(), m_door.insertPt) - m_door.Doorwidth / 2.0f;
+            if ((decimal)dim2 < numericUpDownrightdim.Minimum)
+            {
+                numericUpDownrightdim.Minimum = (decimal)dim2;
+            }
+            if ((decimal)dim2 > numericUpDownrightdim.Maximum)
+            {
+                numericUpDownrightdim.Maximum = (decimal)dim2;
+            }
+            numericUpDownrightdim.Value = (decimal)dim2;
             m_scence.draw();
 
         }
@@ -433,18 +441,6 @@ namespace GARVILIO
                 return;
             if (radioButtonrightdim.Checked == false)
                 return;
-            float dim2;
-            // Shows the distance from the start point as it was before this move.
-            dim2 = (float)CalTool.GetLineLength(m_door.getWall().getStartpoint(), m_door.insertPt) - m_door.Doorwidth / 2.0f;
-            if ((decimal)dim2 < numericUpDownleftdim.Minimum)
-            {
-                numericUpDownleftdim.Minimum = (decimal)dim2;
-            }
-            if ((decimal)dim2 > numericUpDownleftdim.Maximum)
-            {
-                numericUpDownleftdim.Maximum = (decimal)dim2;
-            }
-            numericUpDownleftdim.Value = (decimal)dim2;
             //计算插入点动态移动
             float length, xdim, ydim;
             // This mirrors the left handler but measures from the wall's end point.
@@ -457,6 +453,18 @@ namespace GARVILIO
             m_door.Move(baseto);
             m_door.lineToDoor();
             m_door.getWall().DoorToPts();
+            float dim2;
+            // Shows the distance from the start point after this move.
+            dim2 = (float)CalTool.GetLineLength(m_door.getWall().getStartpoint(), m_door.insertPt) - m_door.Doorwidth / 2.0f;
+            if ((decimal)dim2 < numericUpDownleftdim.Minimum)
+            {
+                numericUpDownleftdim.Minimum = (decimal)dim2;
+            }
+            if ((decimal)dim2 > numericUpDownleftdim.Maximum)
+            {
+                numericUpDownleftdim.Maximum = (decimal)dim2;
+            }
+            numericUpDownleftdim.Value = (decimal)dim2;
             m_scence.draw();
 
         }

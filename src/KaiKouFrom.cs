@@ -107,18 +107,6 @@ namespace GARVILIO
             }
             if (this.radioButtonleftdim.Checked)
             {
-                // The right gap is read from insertPt before it moves, so it shows the old
-                // position.
-                float num = ((float)CalTool.GetLineLength(this.m_door.getWall().getEndpoint(), this.m_door.insertPt)) - (this.m_door.Doorwidth / 2f);
-                if (((decimal)num) < this.numericUpDownrightdim.Minimum)
-                {
-                    this.numericUpDownrightdim.Minimum = (decimal)num;
-                }
-                if (((decimal)num) > this.numericUpDownrightdim.Maximum)
-                {
-                    this.numericUpDownrightdim.Maximum = (decimal)num;
-                }
-                this.numericUpDownrightdim.Value = (decimal)num;
                 // This is the unit direction from the wall start toward insertPt, scaled to the
                 // new gap plus half the width. If insertPt is on the start point, num2 is 0 and
                 // the division gives NaN or infinity.
@@ -134,6 +122,18 @@ namespace GARVILIO
                 // The order is move, rebuild the door lines, then the wall openings, then redraw.
                 this.m_door.lineToDoor();
                 this.m_door.getWall().DoorToPts();
+                // The right gap is read from insertPt after it moves, so it shows the new
+                // position.
+                float num = ((float)CalTool.GetLineLength(this.m_door.getWall().getEndpoint(), this.m_door.insertPt)) - (this.m_door.Doorwidth / 2f);
+                if (((decimal)num) < this.numericUpDownrightdim.Minimum)
+                {
+                    this.numericUpDownrightdim.Minimum = (decimal)num;
+                }
+                if (((decimal)num) > this.numericUpDownrightdim.Maximum)
+                {
+                    this.numericUpDownrightdim.Maximum = (decimal)num;
+                }
+                this.numericUpDownrightdim.Value = (decimal)num;
                 this.m_scence.draw();
             }
         }
@@ -149,17 +149,6 @@ namespace GARVILIO
             }
             if (this.radioButtonrightdim.Checked)
             {
-                // The left gap is read before the move, so it reflects the old position.
-                float num = ((float)CalTool.GetLineLength(this.m_door.getWall().getStartpoint(), this.m_door.insertPt)) - (this.m_door.Doorwidth / 2f);
-                if (((decimal)num) < this.numericUpDownleftdim.Minimum)
-                {
-                    this.numericUpDownleftdim.Minimum = (decimal)num;
-                }
-                if (((decimal)num) > this.numericUpDownleftdim.Maximum)
-                {
-                    this.numericUpDownleftdim.Maximum = (decimal)num;
-                }
-                this.numericUpDownleftdim.Value = (decimal)num;
                 // If insertPt is on the end point, num2 is 0.
                 float num2 = (float)CalTool.GetLineLength(this.m_door.insertPt, this.m_door.getWall().getEndpoint());
                 float num3 = ((this.m_door.insertPt.X - this.m_door.getWall().getEndpoint().X) * (((float)this.numericUpDownrightdim.Value) + (this.m_door.Doorwidth / 2f))) / num2;
@@ -170,6 +159,17 @@ namespace GARVILIO
                 this.m_door.Move(newStart);
                 this.m_door.lineToDoor();
                 this.m_door.getWall().DoorToPts();
+                // The left gap is read after the move, so it reflects the new position.
+                float num = ((float)CalTool.GetLineLength(this.m_door.getWall().getStartpoint(), this.m_door.insertPt)) - (this.m_door.Doorwidth / 2f);
+                if (((decimal)num) < this.numericUpDownleftdim.Minimum)
+                {
+                    this.numericUpDownleftdim.Minimum = (decimal)num;
+                }
+                if (((decimal)num) > this.numericUpDownleftdim.Maximum)
+                {
+                    this.numericUpDownleftdim.Maximum = (decimal)num;
+                }
+                this.numericUpDownleftdim.Value = (decimal)num;
                 this.m_scence.draw();
             }
         }
