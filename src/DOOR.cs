@@ -960,7 +960,8 @@ namespace GARVILIO
         }
 
         /// <summary>
-        /// pts is rotated here as well, because lineToDoor is not called to rebuild it.
+        /// pts, the ends and the gap's corners are rotated here as well, because lineToDoor is not
+        /// called to rebuild them.
         /// </summary>
         public override void rotate(PointH center, float angle)
         {
@@ -968,6 +969,12 @@ namespace GARVILIO
             m_doorAngle = m_door.getAngle();
             m_insertpoint = cal.Angle(center, angle, m_insertpoint); ;
             m_center = cal.Angle(center, angle, m_center); ;
+            m_start = cal.Angle(center, angle, m_start.Clone());
+            m_end = cal.Angle(center, angle, m_end.Clone());
+            m_start1 = cal.Angle(center, angle, m_start1.Clone());
+            m_start2 = cal.Angle(center, angle, m_start2.Clone());
+            m_end1 = cal.Angle(center, angle, m_end1.Clone());
+            m_end2 = cal.Angle(center, angle, m_end2.Clone());
 
             if (pts != null)
             {
