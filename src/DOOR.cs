@@ -215,7 +215,8 @@ namespace GARVILIO
         /// <summary>
         /// The copy is attached to the wall that the current house maps as the clone of this door's
         /// wall. It is then registered there and the wall's door corners are refreshed. This fails
-        /// if no such wall is found.
+        /// if no such wall is found. The copy carries all that savetoxml writes, so it saves and
+        /// loads as the same door.
         /// </summary>
         public override DrawObject clone()
         {
@@ -257,6 +258,22 @@ namespace GARVILIO
             }
             obj.m_wallid = m_wallid;
             obj.objCNname = this.objCNname;
+            obj.m_mirror = m_mirror;
+            obj.N_wdoorid = N_wdoorid;
+            obj.N_Info = N_Info;
+            obj.N_Info_Message = new Dictionary<string, string>(N_Info_Message);
+            obj.N_OtherInfos = new Dictionary<string, Dictionary<string, string>>(N_OtherInfos);
+            obj.Frame_IsExists = Frame_IsExists;
+            obj.Frame_width = Frame_width;
+            obj.Frame_ZSline_Sect = Frame_ZSline_Sect;
+            obj.Frame_ZSline_Height = Frame_ZSline_Height;
+            obj.Frame_ZSline_Depth = Frame_ZSline_Depth;
+            obj.Frame_data3d = Frame_data3d;
+            obj.Sill_IsExists = Sill_IsExists;
+            obj.Sill_height = Sill_height;
+            obj.Sill_data3d = Sill_data3d;
+            obj.Sill_Info = Sill_Info;
+            obj.Data3D = Data3D;
 
             obj.DoorThickness = this.DoorThickness;
             obj.lineToDoor();
@@ -366,24 +383,7 @@ namespace GARVILIO
                 if (infostr != "")
                 {
                     N_Info = infostr;
-                    // Info is a comma-separated list of key=value pairs. Reading stops at the
-                    // first item without '=', and later items are dropped. For a repeated key the
-                    // first value is kept. N_Info_Message is not cleared, so entries from an
-                    // earlier load stay.
-                    string[] arrInfoStr = infostr.Split(',');
-                    foreach (var strpro in arrInfoStr)
-                    {
-                        string[] arrPerProperty = strpro.Split('=');
-                        if (arrPerProperty.Length <= 1)
-                        {
-                            break;
-                        }
-                        if (!N_Info_Message.Keys.Contains(arrPerProperty[0]))
-                        {
-                            N_Info_Message.Add(arrPerProperty[0], arrPerProperty[1]);
-                        }
-
-                    }
+                    New_ReadInfo(infostr);
                 }
                 m_width = float.Parse(ObjelementDoor.GetAttribute("width"));
                 m_thickness = float.Parse(ObjelementDoor.GetAttribute("length"));
@@ -469,6 +469,29 @@ namespace GARVILIO
             catch (Exception)
             {
                 return false;
+            }
+        }
+
+        /// <summary>
+        /// Info is a comma-separated list of key=value pairs. Reading stops at the first item
+        /// without '=', and later items are dropped. For a repeated key the first value is kept.
+        /// N_Info_Message is not cleared, so entries from an earlier load stay.
+        /// </summary>
+        public void New_ReadInfo(string infostr)
+        {
+            string[] arrInfoStr = infostr.Split(',');
+            foreach (var strpro in arrInfoStr)
+            {
+                string[] arrPerProperty = strpro.Split('=');
+                if (arrPerProperty.Length <= 1)
+                {
+                    break;
+                }
+                if (!N_Info_Message.Keys.Contains(arrPerProperty[0]))
+                {
+                    N_Info_Message.Add(arrPerProperty[0], arrPerProperty[1]);
+                }
+
             }
         }
 
@@ -653,8 +676,7 @@ namespace GARVILIO
                   // returns an empty Hitinfo.
                   GraphicsPath path = new GraphicsPath();
                 path.AddLines(pts);
-                Region r = new Region(path);
-                if (r.IsVisible(p))
+                if (path.IsVisible(p))
                 {
                     hit.m_hitstate = HIT_STATE.HIT_BODY;
                     hit.m_hitobject = this;
@@ -670,10 +692,9 @@ namespace GARVILIO
         {
             GraphicsPath path = new GraphicsPath();
             path.AddRectangle(selectrec);
-            Region r = new Region(path);
             bool bret = false;
             // A door counts as box-selected only when its centre lies inside the rectangle.
-            if (r.IsVisible(m_center))
+            if (path.IsVisible(m_center))
                 bret = true;
             return bret;
         }
@@ -690,6 +711,9 @@ namespace GARVILIO
                 if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     scale(m_width / Door.BodyRect.Width, m_thickness / Door.BodyRect.Height);
+                    // As in the property bar, the centre goes (thickness - wall thickness) / 2 off
+                    // the insert point, on the side it was on.
+                    Move(CalTool.Get_PointMovePoint(m_insertpoint, m_center, (m_thickness - m_wall.getwallweight()) / 2));
                     lineToDoor();
                     m_wall.DoorToPts();
                     m_scene.draw();

@@ -145,6 +145,7 @@ namespace GARVILIO
             m_cur = NewDoor(doorstyle);
             if (m_cur == null)
             {
+                m_state = DOOR_CREATE_STATE.DOOR_CREATE_OPERATE;
                 m_scene.finshEnd();
                 return;
             }
@@ -868,10 +869,12 @@ namespace GARVILIO
 
         /// <summary>
         /// Creates a door of the given style from its library XML, sized from the system defaults.
-        /// If the file does not exist it returns null after showing a message.
+        /// If the file does not exist it returns null after showing a message. The width kept from a
+        /// door shrunk to fit a short wall is dropped, so each new door starts with its own width.
         /// </summary>
         public DOOR NewDoor(string doorname)
         {
+            m_tempwidth = 0;
             DOOR door = new DOOR(m_scene,"门");
             string name = "门" + door.getObjectID();
             door.setname(name);
@@ -1227,11 +1230,13 @@ namespace GARVILIO
             m_cur = NewDoor(doorstyle);
             if (m_cur == null)
             {
+                m_state = DOOR_CREATE_STATE.DOOR_CREATE_OPERATE;
                 m_scene.finshEnd();
             }
             else
             {
                 m_cur.N_Info = info;
+                m_cur.New_ReadInfo(info);
                 m_state = DOOR_CREATE_STATE.DOOR_CREATE_DRAW;
             }
         }
@@ -1272,7 +1277,7 @@ namespace GARVILIO
                     bool isEnd= m_scene.getcurhouse().New_TestPointInGround(end);
                     if (!isBefore&&isEnd)
                     {
-                        m_cur.DoorAngle = Convert.ToSingle(Math.PI+ m_cur.DoorAngle);
+                        m_cur.setAngle(Convert.ToSingle(Math.PI+ m_cur.DoorAngle));
                         m_cur.lineToDoor();
                         m_cur.getWall().DoorToPts();
                     }

@@ -163,8 +163,9 @@ namespace ScenseBase
     }
 
     /// <summary>
-    /// The host's select tool. A left click hands the first hit object that has a tool and is not
-    /// locked to that tool; a click on nothing clears the selection and the temporary layer.
+    /// The host's select tool. A left click hands the first hit object that has a tool to that
+    /// tool; a locked object gets the press and its release at once, so it is selected but never
+    /// dragged. A click on nothing clears the selection and the temporary layer.
     /// </summary>
     public class Operator : BaseOperate
     {
@@ -188,10 +189,14 @@ namespace ScenseBase
             for (; hit != null; hit = hit.m_next)
             {
                 BaseOperate op = m_scene.getoperatebyclass(hit.m_hitobject.ClassName);
-                if (op != null && !hit.m_hitobject.GetIsLock())
+                if (op != null)
                 {
                     m_scene.setcuroperate(op.getname());
                     op.mousedown(mousetype, x, y);
+                    if (hit.m_hitobject.GetIsLock())
+                    {
+                        op.mouseup(MOUSE_TYPE.MOUSE_LBUTTONUP, x, y);
+                    }
                     return;
                 }
             }

@@ -308,9 +308,12 @@ namespace ScenseBase
         public List<DrawObject> m_objects = new List<DrawObject>();
         public List<PointF[]> m_grounds = new List<PointF[]>();
 
+        /// <summary>
+        /// The latest copy of obj, so a door copied after a wall's second copy goes into that copy.
+        /// </summary>
         public DrawObject FindCloneByFater(DrawObject obj)
         {
-            return m_objects.Find(o => o.m_father == obj);
+            return m_objects.FindLast(o => o.m_father == obj);
         }
 
         public void delObject(DrawObject obj)

@@ -35,6 +35,7 @@ namespace GARVILIO.Tests
                 Find<TextBox>(form, "textboxwidth").Text = "1000";
                 Find<TextBox>(form, "textboxheight").Text = "2200";
                 Find<TextBox>(form, "textboxGNDheight").Text = "100";
+                Find<TextBox>(form, "textBoxthickness").Text = "800";
             }))
             {
                 door.onProperty();
@@ -42,6 +43,8 @@ namespace GARVILIO.Tests
 
             Assert.Equal(new[] { 1000f, 2200f, 100f }, new[] { door.Doorwidth, door.DoorHeight, door.elev });
             Assert.Equal(1000, door.Door.BodyRect.Width, 1);
+            Assert.Equal(800, door.Door.BodyRect.Height, 1);
+            Assert.Equal(new PointH(1450, 280), door.Center);
             Assert.Equal(new PointH(950, 0), door.startPt);
             Assert.Equal(new PointH(1950, 0), door.endPt);
         }

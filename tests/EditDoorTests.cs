@@ -126,11 +126,24 @@ namespace GARVILIO.Tests
             DOOR door = plan.Place("单开门", 2000, 300);
             plan.Drag(2000, 330, 2000, 330);
 
+            DOOR other = plan.Place("单开门", 800, 300);
+            plan.Drag(2000, 330, 2000, 330);
+
             plan.Tool.AddLock(true);
             Assert.True(door.GetIsLock());
             Assert.True(plan.Scene.New_ClickMessage.N_IsLock);
             plan.Drag(2000, 330, 3000, 330);
+            plan.Drag(2450, 0, 2650, 50);
             Assert.Equal(new PointH(2000, 0), door.insertPt);
+            Assert.Equal(900, door.Doorwidth);
+
+            // Clicked after another door, the locked door is the one selected and unlocked.
+            plan.Drag(800, 330, 800, 330);
+            plan.Drag(2000, 330, 2000, 330);
+            Assert.Equal(2000, plan.Scene.New_ClickMessage.Y_N_X);
+            plan.Tool.AddLock(false);
+            Assert.False(door.GetIsLock());
+            Assert.False(plan.Scene.New_ClickMessage.N_IsLock);
         }
 
         [Fact]
@@ -142,7 +155,6 @@ namespace GARVILIO.Tests
             plan.Tool.New_DropObject("PSTypeName=门,PartsName=实木门,PartsNumber=MD-7");
             plan.Scene.mousemove(MOUSE_TYPE.MOUSE_MOVE, 2000, 300);
             plan.Tool.New_MouseUp_DropObj(new PointH(2000, 300));
-            plan.Reload(plan.Doors.Single());
 
             plan.Drag(2000, 330, 2000, 330);
 

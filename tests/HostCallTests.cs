@@ -59,7 +59,12 @@ namespace GARVILIO.Tests
         {
             Plan plan = new Plan();
             var wall = plan.AddWall(0, 0, 4000, 0);
-            DOOR door = plan.Place("单开门", 2000, 300);
+            DOOR door = plan.Place("子母门", 2000, 300);
+            plan.Drag(2000, 300, 2000, 300);
+            plan.Tool.JinXiang();
+            door.Frame_width = 200;
+            door.N_Info = "PartsName=子母门A";
+            door.N_Info_Message.Add("PartsName", "子母门A");
             PointF[] corners = (PointF[])door.DoorFourPts.Clone();
 
             Wall wallcopy = (Wall)wall.clone();
@@ -69,9 +74,24 @@ namespace GARVILIO.Tests
             Assert.Same(wallcopy, copy.getWall());
             Assert.Contains(copy, wallcopy.m_doors);
             Assert.Equal(corners, copy.DoorFourPts);
+            Assert.Equal("子母门A", copy.N_Info_Message["PartsName"]);
+            // Saved, the copy differs from the door only in its id and its wall.
+            XmlElement[] saved = { (XmlElement)door.savetoxml(new XmlDocument()), (XmlElement)copy.savetoxml(new XmlDocument()) };
+            foreach (XmlElement e in saved)
+            {
+                e.RemoveAttribute("id");
+                e["door"].RemoveAttribute("assowallID");
+                e["object2dSelf"].RemoveChild(e["object2dSelf"]["wallid"]);
+            }
+            Assert.Equal(saved[0].OuterXml, saved[1].OuterXml);
             copy.rotate(new PointH(2000, 0), (float)(Math.PI / 2));
             Assert.Equal(corners, door.DoorFourPts);
             Assert.NotEqual(corners, copy.DoorFourPts);
+
+            // A second copy of the wall takes the second copy of the door.
+            Wall wallcopy2 = (Wall)wall.clone();
+            plan.Scene.addObject(wallcopy2, false);
+            Assert.Same(wallcopy2, ((DOOR)door.clone()).getWall());
         }
 
         // A door in the upright wall x = 1000, placed from the +x side: insert (1000, 2000),
@@ -154,6 +174,12 @@ namespace GARVILIO.Tests
 
             door.N_wdoorid = 7;
             Assert.Null(door.isHit(new PointH(2000, 600)).m_hitobject);
+
+            // Large areas: a 双开门 in a wall at 38°, and a box 2000 square.
+            plan.AddWall(0, 1000, 3152, 3463);
+            DOOR wide = plan.Place("双开门", 1391, 2468);
+            Assert.Equal(HIT_STATE.HIT_BODY, wide.isHit(wide.Center).m_hitstate);
+            Assert.True(wide.onhitrect(new RectangleF(wide.Center.X - 1000, wide.Center.Y - 1000, 2000, 2000)));
         }
 
         private static Color Pixel(Bitmap image, Plan plan, float x, float y)

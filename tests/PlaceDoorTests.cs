@@ -90,6 +90,12 @@ namespace GARVILIO.Tests
             Assert.Same(longwall, door.getWall());
             Assert.Equal(1500, door.Doorwidth);
             Assert.Equal(1500, door.Door.BodyRect.Width, 1);
+
+            // A door picked after a shrunk one starts with its own width.
+            plan.Scene.setcuroperate("DoorOperate");
+            plan.Tool.mousemove("双开门", System.Drawing.Point.Empty, MOUSE_TYPE.MOUSE_MOVE);
+            plan.Scene.mousemove(MOUSE_TYPE.MOUSE_MOVE, 500, 200);
+            Assert.Equal(900, plan.Place("单开门", 600, 3200).Doorwidth);
         }
 
         [Fact]
@@ -117,6 +123,7 @@ namespace GARVILIO.Tests
             foreach (DOOR door in new[] { plan.Place("推拉门", 1000, -300), plan.Place("推拉门", 3000, 300) })
             {
                 Assert.Equal(1, Facing(door).Y, 3);
+                Assert.Equal(door.DoorAngle, door.Door.getAngle(), 4);
             }
         }
 
@@ -149,9 +156,12 @@ namespace GARVILIO.Tests
             plan.AddWall(0, 0, 4000, 0);
             DOOR placed = plan.Place("单开门", 1000, 300);
 
+            // Picked while another door is being placed.
+            plan.Scene.setcuroperate("DoorOperate");
+            plan.Tool.mousemove("单开门", System.Drawing.Point.Empty, MOUSE_TYPE.MOUSE_MOVE);
+            plan.Scene.mousemove(MOUSE_TYPE.MOUSE_MOVE, 3000, 300);
             using (ModalAnswer answer = new ModalAnswer("OK"))
             {
-                plan.Scene.setcuroperate("DoorOperate");
                 plan.Tool.mousemove("弧形门", System.Drawing.Point.Empty, MOUSE_TYPE.MOUSE_MOVE);
                 Assert.Contains(@"\product\dwg\弧形门.xml", answer.Message);
             }

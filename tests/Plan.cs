@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using System.Xml;
 using CYNENORWall;
 using GARVILIO;
 using ScenseBase;
@@ -67,21 +66,6 @@ namespace GARVILIO.Tests
         {
             box.Text = text;
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
-        }
-
-        /// <summary>
-        /// The door saved, and read into a new object in its place as the host's file open does.
-        /// </summary>
-        public DOOR Reload(DOOR door)
-        {
-            XmlNode node = door.savetoxml(new XmlDocument());
-            Scene.getcurhouse().delObject(door);
-            door.getWall().RemoveDoor(door);
-            DOOR loaded = (DOOR)Tool.instanceobject();
-            Assert.True(loaded.loadfromxml(node));
-            Scene.addObject(loaded, false);
-            loaded.ActCommand("init");
-            return loaded;
         }
     }
 }
