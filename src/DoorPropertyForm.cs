@@ -263,7 +263,7 @@ namespace GARVILIO
             // 
             // btnOK
             // 
-            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btnOK.Location = new System.Drawing.Point(93, 212);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(93, 28);
@@ -374,8 +374,18 @@ namespace GARVILIO
 
 		private void btnOK_Click(object sender, EventArgs e)
 		{
-			// float.Parse throws on empty or non-numeric text, and values parsed before the
-			// failure are already written to the door.
+			// float.Parse throws on empty or non-numeric text, so every box is checked first: on a
+			// wrong one nothing is written and the dialog stays open. Only a full write closes it
+			// with OK, which the button leaves to this handler.
+			float value;
+			foreach (TextBox box in new[] { textboxwidth, textboxGNDheight, textboxheight, textBoxthickness, textBoxthresholdheight, textBoxdoorcap })
+			{
+				if (!float.TryParse(box.Text, out value))
+				{
+					MessageBox.Show("请输入正确的大小");
+					return;
+				}
+			}
 			m_door.Doorwidth = float.Parse(textboxwidth.Text);
 			m_door.elev = float.Parse(textboxGNDheight.Text);
 			m_door.DoorHeight = float.Parse(textboxheight.Text);
@@ -384,6 +394,7 @@ namespace GARVILIO
 			m_door.Sill_height = float.Parse(textBoxthresholdheight.Text);
 			m_door.Frame_IsExists = checkBoxdoorcap.Checked ? 1 : 0;
 			m_door.Frame_width = float.Parse(textBoxdoorcap.Text);
+			DialogResult = DialogResult.OK;
 		}
 
         /// <summary>

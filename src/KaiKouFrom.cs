@@ -84,15 +84,24 @@ namespace GARVILIO
 
         private void btnOK_Click(object sender, EventArgs e)
         {
+            // float.Parse throws on empty or non-numeric text, so the boxes are checked before
+            // anything moves: on a wrong one the dialog stays open. maxKK fills the width itself.
+            // Only a full write closes it with OK, which the button leaves to this handler.
+            float value;
+            if ((!this.checkBoxmaxKK.Checked && !float.TryParse(this.textboxwidth.Text, out value)) || !float.TryParse(this.textboxheight.Text, out value))
+            {
+                MessageBox.Show("请输入正确的大小");
+                return;
+            }
             // maxKK runs first because it rewrites the width text box, which is then parsed into
             // Doorwidth.
             if (this.checkBoxmaxKK.Checked)
             {
                 this.maxKK();
             }
-            // float.Parse throws on empty or non-numeric text.
             this.m_door.Doorwidth = float.Parse(this.textboxwidth.Text);
             this.m_door.DoorHeight = float.Parse(this.textboxheight.Text);
+            this.DialogResult = DialogResult.OK;
         }
 
         /// <summary>
@@ -378,7 +387,7 @@ namespace GARVILIO
             // 
             // btnOK
             // 
-            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btnOK.Location = new System.Drawing.Point(46, 133);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(70, 28);

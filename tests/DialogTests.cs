@@ -11,6 +11,19 @@ namespace GARVILIO.Tests
             return (T)form.Controls.Find(name, true)[0];
         }
 
+        // OK with a box that is not a number says so and leaves the dialog open.
+        private static void PressOKOnAWrongNumber(Form form)
+        {
+            bool closing = false;
+            form.FormClosing += (s, e) => closing = true;
+            using (ModalAnswer answer = new ModalAnswer("OK"))
+            {
+                Find<Button>(form, "btnOK").PerformClick();
+                Assert.Equal("请输入正确的大小", answer.Message);
+            }
+            Assert.False(closing);
+        }
+
         [Fact]
         public void DoorDialogShowsMovesAndApplies()
         {
@@ -33,6 +46,9 @@ namespace GARVILIO.Tests
                 Assert.Equal(2100m, right.Value);
 
                 Find<TextBox>(form, "textboxwidth").Text = "1000";
+                Find<TextBox>(form, "textboxheight").Text = "";
+                PressOKOnAWrongNumber(form);
+                Assert.Equal(900, door.Doorwidth);
                 Find<TextBox>(form, "textboxheight").Text = "2200";
                 Find<TextBox>(form, "textboxGNDheight").Text = "100";
                 Find<TextBox>(form, "textBoxthickness").Text = "800";
@@ -94,6 +110,10 @@ namespace GARVILIO.Tests
                 Assert.Equal(2600m, left.Value);
 
                 Find<CheckBox>(form, "checkBoxmaxKK").Checked = true;
+                Find<TextBox>(form, "textboxheight").Text = "高";
+                PressOKOnAWrongNumber(form);
+                Assert.Equal(new PointH(3050, 0), opening.insertPt);
+                Find<TextBox>(form, "textboxheight").Text = "2100";
             }))
             {
                 opening.onProperty();
