@@ -683,6 +683,7 @@ namespace GARVILIO
 
                     m_scene.m_HItInfo_YYF = hit;
                 }
+                path.Dispose();
                 return hit;
             }
 
@@ -696,6 +697,7 @@ namespace GARVILIO
             // A door counts as box-selected only when its centre lies inside the rectangle.
             if (path.IsVisible(m_center))
                 bret = true;
+            path.Dispose();
             return bret;
         }
 
@@ -785,11 +787,11 @@ namespace GARVILIO
             if ((getWall() != null) && (getWall().N_WallType == WallType.嵌空心墙))
             {
 
-                g.FillPath(new SolidBrush(Color.FromArgb(191, 239, 255)), path);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(191, 239, 255))) g.FillPath(brush, path);
             }
             else
             {
-                g.FillPath(new SolidBrush(Color.FromArgb(255, 255, 255)), path);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(255, 255, 255))) g.FillPath(brush, path);
             }
 
             path.Dispose();
@@ -799,13 +801,14 @@ namespace GARVILIO
                 // Selected doors show 120-unit handle circles at both ends. These match the 120
                 // reach used in isHit. An arrow 300 long from the centre, at DoorAngle minus π/2,
                 // shows the facing.
-                g.DrawEllipse(new Pen(Color.FromArgb(27, 122, 252), 120), m_start.X - 60, m_start.Y - 60, 120, 120);
-                g.DrawEllipse(new Pen(Color.FromArgb(27, 122, 252), 120), m_end.X - 60, m_end.Y - 60, 120, 120);
+                using (Pen pen = new Pen(Color.FromArgb(27, 122, 252), 120)) g.DrawEllipse(pen, m_start.X - 60, m_start.Y - 60, 120, 120);
+                using (Pen pen = new Pen(Color.FromArgb(27, 122, 252), 120)) g.DrawEllipse(pen, m_end.X - 60, m_end.Y - 60, 120, 120);
                 PointH en = CalTool.New_CalPoint_ByAngAndLenth(Center, 300, Convert.ToSingle(DoorAngle - (Math.PI / 2)));
 
                 Pen linePen = new Pen(Color.FromArgb(27, 122, 252), 100);
                 linePen.EndCap = System.Drawing.Drawing2D.LineCap.ArrowAnchor;
                 g.DrawLine(linePen, Center, en);
+                linePen.Dispose();
 
             }
 
@@ -1249,7 +1252,9 @@ namespace GARVILIO
         }
         public override void Delete()
         {
-            getWall().RemoveDoor(this);
+            // A door whose wall was not found at init is in no wall.
+            if (getWall() != null)
+                getWall().RemoveDoor(this);
         }
         /// <summary>
         /// Fills the scene's property bar from this door. Name and number come from PartsName and

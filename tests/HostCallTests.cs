@@ -50,6 +50,14 @@ namespace GARVILIO.Tests
             Assert.Contains("sill.png", plan.Scene.m_downloadinfos);
             Assert.Equal("newer", ((XmlElement)loaded.savetoxml(new XmlDocument()))["door"].GetAttribute("maker"));
 
+            // A door whose wall is not in the plan stays out of any wall, and the host can delete it.
+            saved["door"].SetAttribute("assowallID", "0");
+            DOOR orphan = (DOOR)plan.Tool.instanceobject();
+            Assert.True(orphan.loadfromxml(saved));
+            orphan.ActCommand("init");
+            Assert.Null(orphan.getWall());
+            orphan.Delete();
+
             saved.RemoveChild(saved["frame"]);
             Assert.False(((DOOR)plan.Tool.instanceobject()).loadfromxml(saved));
         }
