@@ -404,10 +404,10 @@ namespace GARVILIO
 
                 // Exactly the first four doorpt nodes are read. Fewer than four makes the load
                 // fail.
-                pts[0] = (PointF)PointTool.getPoint("pos", (XmlElement)Objelementdoorpt[0], ',');
-                pts[1] = (PointF)PointTool.getPoint("pos", (XmlElement)Objelementdoorpt[1], ',');
-                pts[2] = (PointF)PointTool.getPoint("pos", (XmlElement)Objelementdoorpt[2], ',');
-                pts[3] = (PointF)PointTool.getPoint("pos", (XmlElement)Objelementdoorpt[3], ',');
+                pts[0] = PointTool.getPoint("pos", (XmlElement)Objelementdoorpt[0], ',');
+                pts[1] = PointTool.getPoint("pos", (XmlElement)Objelementdoorpt[1], ',');
+                pts[2] = PointTool.getPoint("pos", (XmlElement)Objelementdoorpt[2], ',');
+                pts[3] = PointTool.getPoint("pos", (XmlElement)Objelementdoorpt[3], ',');
 
                 XmlElement ObjelementFrame = (XmlElement)Module.SelectSingleNode("frame");
                 Frame_IsExists = int.Parse(ObjelementFrame.GetAttribute("Exists"));
@@ -994,8 +994,8 @@ namespace GARVILIO
         {
             m_door.angle(center, angle);
             m_doorAngle = m_door.getAngle();
-            m_insertpoint = cal.Angle(center, angle, m_insertpoint); ;
-            m_center = cal.Angle(center, angle, m_center); ;
+            m_insertpoint = cal.Angle(center, angle, m_insertpoint);
+            m_center = cal.Angle(center, angle, m_center);
             m_start = cal.Angle(center, angle, m_start.Clone());
             m_end = cal.Angle(center, angle, m_end.Clone());
             m_start1 = cal.Angle(center, angle, m_start1.Clone());
@@ -1005,7 +1005,7 @@ namespace GARVILIO
 
             if (pts != null)
             {
-                for (int i = 0; i < System.Linq.Enumerable.Count(pts); i++)
+                for (int i = 0; i < pts.Length; i++)
                 {
                     PointF p = pts[i];
                     PointH ph = new PointH(p.X, p.Y);
@@ -1067,11 +1067,11 @@ namespace GARVILIO
 
             // Example: start (0,0), insert (1000,0), width 900 gives length 1000. End is then 1000
             // + 1000*450/1000 = 1450, and start below is 550.
-            e.X = (float)(m_insertpoint.X + (m_insertpoint.X - start.X) * Doorwidth / 2 / length);
-            e.Y = (float)(m_insertpoint.Y + (m_insertpoint.Y - start.Y) * Doorwidth / 2 / length);
+            e.X = m_insertpoint.X + (m_insertpoint.X - start.X) * Doorwidth / 2 / length;
+            e.Y = m_insertpoint.Y + (m_insertpoint.Y - start.Y) * Doorwidth / 2 / length;
 
-            s.X = (float)(m_insertpoint.X - (m_insertpoint.X - start.X) * Doorwidth / 2 / length);
-            s.Y = (float)(m_insertpoint.Y - (m_insertpoint.Y - start.Y) * Doorwidth / 2 / length);
+            s.X = m_insertpoint.X - (m_insertpoint.X - start.X) * Doorwidth / 2 / length;
+            s.Y = m_insertpoint.Y - (m_insertpoint.Y - start.Y) * Doorwidth / 2 / length;
 
 
 
@@ -1104,17 +1104,17 @@ namespace GARVILIO
             // then falls back to the full wall-width band: start1, end1, end2, start2.
             if (CalTool.GetLengthPtToLine(m_start, m_end, Center) == 0)
             {
-                pts[0] = (PointF)m_start1.Clone();
-                pts[1] = (PointF)m_end1.Clone();
-                pts[2] = (PointF)m_end2.Clone();
-                pts[3] = (PointF)m_start2.Clone();
+                pts[0] = m_start1;
+                pts[1] = m_end1;
+                pts[2] = m_end2;
+                pts[3] = m_start2;
                 return;
             }
 
             // d is how far Center sits off the line. The rectangle is centred on Center's side,
             // reaching DoorThickness/2 towards and away from the line.
             float d = CalTool.GetLengthPtToLine(m_start, m_end, Center);
-            p = (PointF)CalTool.GetClosePt(m_start, m_end, Center, false);
+            p = CalTool.GetClosePt(m_start, m_end, Center, false);
             // Center plus (Center - p) scaled by T/(2d) moves half a thickness away from the line,
             // and adding (m_start - p) slides along to the start end. Example: Center (1000,200),
             // foot (1000,0), d 200, T 60 gives (1000,230) and (1000,170). Shifting by -450 along
@@ -1169,11 +1169,11 @@ namespace GARVILIO
             }
 
 
-            s.X = (float)(m_insertpoint.X - (m_insertpoint.X - start.X) * Doorwidth / 2 / length);
-            s.Y = (float)(m_insertpoint.Y - (m_insertpoint.Y - start.Y) * Doorwidth / 2 / length);
+            s.X = m_insertpoint.X - (m_insertpoint.X - start.X) * Doorwidth / 2 / length;
+            s.Y = m_insertpoint.Y - (m_insertpoint.Y - start.Y) * Doorwidth / 2 / length;
 
-            e.X = (float)(m_insertpoint.X + (m_insertpoint.X - start.X) * Doorwidth / 2 / length);
-            e.Y = (float)(m_insertpoint.Y + (m_insertpoint.Y - start.Y) * Doorwidth / 2 / length);
+            e.X = m_insertpoint.X + (m_insertpoint.X - start.X) * Doorwidth / 2 / length;
+            e.Y = m_insertpoint.Y + (m_insertpoint.Y - start.Y) * Doorwidth / 2 / length;
 
 
 
@@ -1207,15 +1207,15 @@ namespace GARVILIO
 
             if (CalTool.GetLengthPtToLine(m_start, m_end, Center) == 0)
             {
-                pts[0] = (PointF)m_start1.Clone();
-                pts[1] = (PointF)m_end1.Clone();
-                pts[2] = (PointF)m_end2.Clone();
-                pts[3] = (PointF)m_start2.Clone();
+                pts[0] = m_start1;
+                pts[1] = m_end1;
+                pts[2] = m_end2;
+                pts[3] = m_start2;
                 return;
             }
 
             float d = CalTool.GetLengthPtToLine(m_start, m_end, Center);
-            p1 = (PointF)CalTool.GetClosePt(m_start, m_end, Center, false);
+            p1 = CalTool.GetClosePt(m_start, m_end, Center, false);
             PointF p11 = new PointF(Center.X + ((Center.X - p1.X) * DoorThickness / (d * 2)) + (m_start.X - p1.X), Center.Y + ((Center.Y - p1.Y) * DoorThickness / (d * 2)) + (m_start.Y - p1.Y));
             PointF p2 = new PointF(Center.X + ((Center.X - p1.X) * DoorThickness / (d * 2)) + (m_end.X - p1.X), Center.Y + ((Center.Y - p1.Y) * DoorThickness / (d * 2)) + (m_end.Y - p1.Y));
             PointF p3 = new PointF(Center.X + ((p1.X - Center.X) * DoorThickness / (d * 2)) + (m_start.X - p1.X), Center.Y + ((p1.Y - Center.Y) * DoorThickness / (d * 2)) + (m_start.Y - p1.Y));

@@ -181,7 +181,7 @@ namespace GARVILIO
                     // shrunk to two thirds of the shorter face. For example, a 1200 door on a face
                     // of 900 becomes 600 wide.
                     m_tempwidth = m_cur.Doorwidth;
-                    m_cur.Doorwidth = (float)lencheck * 2 / 3;
+                    m_cur.Doorwidth = lencheck * 2 / 3;
                     m_cur.scale(m_cur.Doorwidth / m_cur.Door.BodyRect.Width, m_cur.DoorThickness / m_cur.Door.BodyRect.Height);
                 }
 
@@ -240,14 +240,14 @@ namespace GARVILIO
                     // the angle.
                     if (CalTool.GetLengthPtToLine(w.getstart1point(), w.getend1point(), cur) < CalTool.GetLengthPtToLine(w.getstart2point(), w.getend2point(), cur))
                     {
-                        movensedewidth = (ptmoveinlinefirst.X - temppt1.X) * ((float)m_cur.DoorThickness - w.wallwidth) / w.wallwidth;
-                        movensedeheight = (ptmoveinlinefirst.Y - temppt1.Y) * ((float)m_cur.DoorThickness - w.wallwidth) / w.wallwidth;
+                        movensedewidth = (ptmoveinlinefirst.X - temppt1.X) * (m_cur.DoorThickness - w.wallwidth) / w.wallwidth;
+                        movensedeheight = (ptmoveinlinefirst.Y - temppt1.Y) * (m_cur.DoorThickness - w.wallwidth) / w.wallwidth;
                         moveFlag = 1;
                     }
                     else
                     {
-                        movensedewidth = (ptmoveinlineend.X - temppt1.X) * ((float)m_cur.DoorThickness - w.wallwidth) / w.wallwidth;
-                        movensedeheight = (ptmoveinlineend.Y - temppt1.Y) * ((float)m_cur.DoorThickness - w.wallwidth) / w.wallwidth;
+                        movensedewidth = (ptmoveinlineend.X - temppt1.X) * (m_cur.DoorThickness - w.wallwidth) / w.wallwidth;
+                        movensedeheight = (ptmoveinlineend.Y - temppt1.Y) * (m_cur.DoorThickness - w.wallwidth) / w.wallwidth;
                         moveFlag = 0;
                     }
 
@@ -354,7 +354,7 @@ namespace GARVILIO
             if (m_cur.N_wdoorid != 0)
             {
                 DrawObject obj = m_scene.getcurhouse().GetObjectByID(m_cur.N_wdoorid);
-                ComposeGroup cg = (ComposeGroup)(object)obj;
+                ComposeGroup cg = (ComposeGroup)obj;
                 cg.ReSetPosition(x, y);
             }
         }
@@ -1068,7 +1068,7 @@ namespace GARVILIO
             {
                 //将m_cur和width设置为前一个墙的宽度
                 m_tempwidth = optObj.Doorwidth;
-                optObj.Doorwidth = (float)lencheck * 2 / 3;
+                optObj.Doorwidth = lencheck * 2 / 3;
                 optObj.scale(optObj.Doorwidth / optObj.Door.BodyRect.Width, optObj.DoorThickness / optObj.Door.BodyRect.Height);
             }
 
@@ -1115,14 +1115,14 @@ namespace GARVILIO
 
                 if (CalTool.GetLengthPtToLine(OpeWall.getstart1point(), OpeWall.getend1point(), CurPt) < CalTool.GetLengthPtToLine(OpeWall.getstart2point(), OpeWall.getend2point(), CurPt))
                 {
-                    movensedewidth = (ptmoveinlinefirst.X - temppt1.X) * ((float)optObj.DoorThickness - OpeWall.wallwidth) / OpeWall.wallwidth;
-                    movensedeheight = (ptmoveinlinefirst.Y - temppt1.Y) * ((float)optObj.DoorThickness - OpeWall.wallwidth) / OpeWall.wallwidth;
+                    movensedewidth = (ptmoveinlinefirst.X - temppt1.X) * (optObj.DoorThickness - OpeWall.wallwidth) / OpeWall.wallwidth;
+                    movensedeheight = (ptmoveinlinefirst.Y - temppt1.Y) * (optObj.DoorThickness - OpeWall.wallwidth) / OpeWall.wallwidth;
                     moveFlag = 1;
                 }
                 else
                 {
-                    movensedewidth = (ptmoveinlineend.X - temppt1.X) * ((float)optObj.DoorThickness - OpeWall.wallwidth) / OpeWall.wallwidth;
-                    movensedeheight = (ptmoveinlineend.Y - temppt1.Y) * ((float)optObj.DoorThickness - OpeWall.wallwidth) / OpeWall.wallwidth;
+                    movensedewidth = (ptmoveinlineend.X - temppt1.X) * (optObj.DoorThickness - OpeWall.wallwidth) / OpeWall.wallwidth;
+                    movensedeheight = (ptmoveinlineend.Y - temppt1.Y) * (optObj.DoorThickness - OpeWall.wallwidth) / OpeWall.wallwidth;
                     moveFlag = 0;
                 }
 

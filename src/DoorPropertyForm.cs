@@ -415,8 +415,8 @@ namespace GARVILIO
             // Example: a start of (0,0), an insertion point of (400,0), width 800 and a new value
             // of 200 give (600,0). A length of zero, with the insertion point on the start point,
             // divides by zero.
-            xdim = (m_door.insertPt.X - m_door.getWall().getStartpoint().X) * ((float)(float)numericUpDownleftdim.Value + m_door.Doorwidth / 2.0f) / length;
-            ydim = (m_door.insertPt.Y - m_door.getWall().getStartpoint().Y) * ((float)(float)numericUpDownleftdim.Value + m_door.Doorwidth / 2.0f) / length;
+            xdim = (m_door.insertPt.X - m_door.getWall().getStartpoint().X) * ((float)numericUpDownleftdim.Value + m_door.Doorwidth / 2.0f) / length;
+            ydim = (m_door.insertPt.Y - m_door.getWall().getStartpoint().Y) * ((float)numericUpDownleftdim.Value + m_door.Doorwidth / 2.0f) / length;
             PointH moveto = new PointH(m_door.getWall().getStartpoint().X + xdim, m_door.getWall().getStartpoint().Y + ydim);
             // Shifts Center by the same offset as the insertion point, so the door keeps its place
             // relative to that point.
@@ -456,8 +456,8 @@ namespace GARVILIO
             float length, xdim, ydim;
             // This mirrors the left handler but measures from the wall's end point.
             length = (float)CalTool.GetLineLength(m_door.insertPt, m_door.getWall().getEndpoint());
-            xdim = (m_door.insertPt.X - m_door.getWall().getEndpoint().X) * ((float)(float)numericUpDownrightdim.Value + m_door.Doorwidth / 2.0f) / length;
-            ydim = (m_door.insertPt.Y - m_door.getWall().getEndpoint().Y) * ((float)(float)numericUpDownrightdim.Value + m_door.Doorwidth / 2.0f) / length;
+            xdim = (m_door.insertPt.X - m_door.getWall().getEndpoint().X) * ((float)numericUpDownrightdim.Value + m_door.Doorwidth / 2.0f) / length;
+            ydim = (m_door.insertPt.Y - m_door.getWall().getEndpoint().Y) * ((float)numericUpDownrightdim.Value + m_door.Doorwidth / 2.0f) / length;
             PointH moveto = new PointH(m_door.getWall().getEndpoint().X + xdim, m_door.getWall().getEndpoint().Y + ydim);
             PointH baseto = new PointH(m_door.Center.X + (moveto.X - m_door.insertPt.X), m_door.Center.Y + (moveto.Y - m_door.insertPt.Y));
             m_door.insertPt = moveto;
