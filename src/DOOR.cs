@@ -1236,7 +1236,7 @@ namespace GARVILIO
         /// </summary>
         public void YYF_Setscale(float W, float H, PointH center)
         {
-            PointH pt = m_door.YYF_SetetBodyRect(W, H, center);
+            m_door.YYF_SetetBodyRect(W, H, center);
 
             Doorwidth = W;
             DoorThickness = H;

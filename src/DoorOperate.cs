@@ -116,8 +116,7 @@ namespace GARVILIO
 
         public override DrawObject instanceobject()
         {
-            DOOR line = new DOOR(m_scene, "DOOR");
-            return line;
+            return new DOOR(m_scene, "DOOR");
         }
 
         public override void OnBeginOp()
@@ -888,7 +887,7 @@ namespace GARVILIO
             }
             else
             {
-                bool ret = door.Door.LoadXML(doorfile);
+                door.Door.LoadXML(doorfile);
                 systeminfo sys = m_scene.getsysteminfo();
                 BuildStruoct struoct = sys.getStructSize(doorname);
                 door.Doorwidth = struoct.m_witdth;
@@ -1007,7 +1006,7 @@ namespace GARVILIO
             }
             else
             {
-                bool ret = door.Door.LoadXML(doorfile);
+                door.Door.LoadXML(doorfile);
                 systeminfo sys = m_scene.getsysteminfo();
                 BuildStruoct struoct = sys.getStructSize(doorname);
                 door.Doorwidth = width;
@@ -1213,8 +1212,7 @@ namespace GARVILIO
 
         public override void New_DropObject(string info)
         {
-            string text = info;
-            string[] texts = text.Split(',');
+            string[] texts = info.Split(',');
             string pstypename = "";
             string partsname = "";
             XMLHelper.Get_SplicString(texts,"PSTypeName",'=',ref pstypename);
