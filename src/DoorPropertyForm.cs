@@ -337,12 +337,12 @@ namespace GARVILIO
 		private void OnDoorLoad(object sender, EventArgs e)
 		{
 			//加入门窗信息
-			float newwidth = (float)CalTool.GetLineLength(m_door.getWall().getStartpoint(),m_door.getWall().getEndpoint())-m_door.Doorwidth;
+			float freelength = (float)CalTool.GetLineLength(m_door.getWall().getStartpoint(),m_door.getWall().getEndpoint())-m_door.Doorwidth;
 			// The free length is the wall length minus the door width. Example: a wall of 3000 and
 			// a width of 800 leave 2200 as the upper bound for either distance. A door wider than
 			// its wall gives a negative Maximum.
-			numericUpDownleftdim.Maximum = (decimal)newwidth;
-			numericUpDownrightdim.Maximum = (decimal)newwidth;
+			numericUpDownleftdim.Maximum = (decimal)freelength;
+			numericUpDownrightdim.Maximum = (decimal)freelength;
 			textboxwidth.Text = m_door.Doorwidth.ToString();
 			textboxGNDheight.Text=m_door.elev.ToString();
 			textboxheight.Text=m_door.DoorHeight.ToString();

@@ -47,34 +47,34 @@ namespace GARVILIO
         /// </summary>
         private void KaiKouFrom_Load(object sender, EventArgs e)
         {
-            float num = ((float)CalTool.GetLineLength(this.m_door.getWall().getStartpoint(), this.m_door.getWall().getEndpoint())) - this.m_door.Doorwidth;
-            this.numericUpDownleftdim.Maximum = (decimal)num;
-            this.numericUpDownrightdim.Maximum = (decimal)num;
+            float freelength = ((float)CalTool.GetLineLength(this.m_door.getWall().getStartpoint(), this.m_door.getWall().getEndpoint())) - this.m_door.Doorwidth;
+            this.numericUpDownleftdim.Maximum = (decimal)freelength;
+            this.numericUpDownrightdim.Maximum = (decimal)freelength;
             this.textboxwidth.Text = this.m_door.Doorwidth.ToString();
             this.textboxheight.Text = this.m_door.DoorHeight.ToString();
             // These are gaps from each wall end to the door's near edge: the distance to insertPt
             // minus half the width. For example, insertPt 1200 from the start with a 900 door
             // gives 750.
-            float num2 = ((float)CalTool.GetLineLength(this.m_door.getWall().getStartpoint(), this.m_door.insertPt)) - (this.m_door.Doorwidth / 2f);
-            float num3 = ((float)CalTool.GetLineLength(this.m_door.getWall().getEndpoint(), this.m_door.insertPt)) - (this.m_door.Doorwidth / 2f);
-            if (((decimal)num2) < this.numericUpDownleftdim.Minimum)
+            float leftdim = ((float)CalTool.GetLineLength(this.m_door.getWall().getStartpoint(), this.m_door.insertPt)) - (this.m_door.Doorwidth / 2f);
+            float rightdim = ((float)CalTool.GetLineLength(this.m_door.getWall().getEndpoint(), this.m_door.insertPt)) - (this.m_door.Doorwidth / 2f);
+            if (((decimal)leftdim) < this.numericUpDownleftdim.Minimum)
             {
-                this.numericUpDownleftdim.Minimum = (decimal)num2;
+                this.numericUpDownleftdim.Minimum = (decimal)leftdim;
             }
-            if (((decimal)num2) > this.numericUpDownleftdim.Maximum)
+            if (((decimal)leftdim) > this.numericUpDownleftdim.Maximum)
             {
-                this.numericUpDownleftdim.Maximum = (decimal)num2;
+                this.numericUpDownleftdim.Maximum = (decimal)leftdim;
             }
-            if (((decimal)num3) < this.numericUpDownrightdim.Minimum)
+            if (((decimal)rightdim) < this.numericUpDownrightdim.Minimum)
             {
-                this.numericUpDownrightdim.Minimum = (decimal)num3;
+                this.numericUpDownrightdim.Minimum = (decimal)rightdim;
             }
-            if (((decimal)num3) > this.numericUpDownrightdim.Maximum)
+            if (((decimal)rightdim) > this.numericUpDownrightdim.Maximum)
             {
-                this.numericUpDownrightdim.Maximum = (decimal)num3;
+                this.numericUpDownrightdim.Maximum = (decimal)rightdim;
             }
-            this.numericUpDownleftdim.Value = (decimal)num2;
-            this.numericUpDownrightdim.Value = (decimal)num3;
+            this.numericUpDownleftdim.Value = (decimal)leftdim;
+            this.numericUpDownrightdim.Value = (decimal)rightdim;
             this.radioButtonleftdim.Checked = true;
             this.numericUpDownrightdim.Enabled = false;
             // This is set last. Every handler returns early until it is set, so the Value
@@ -117,32 +117,32 @@ namespace GARVILIO
             if (this.radioButtonleftdim.Checked)
             {
                 // This is the unit direction from the wall start toward insertPt, scaled to the
-                // new gap plus half the width. If insertPt is on the start point, num2 is 0 and
+                // new gap plus half the width. If insertPt is on the start point, length is 0 and
                 // the division gives NaN or infinity.
-                float num2 = (float)CalTool.GetLineLength(this.m_door.insertPt, this.m_door.getWall().getStartpoint());
-                float num3 = ((this.m_door.insertPt.X - this.m_door.getWall().getStartpoint().X) * (((float)this.numericUpDownleftdim.Value) + (this.m_door.Doorwidth / 2f))) / num2;
-                float num4 = ((this.m_door.insertPt.Y - this.m_door.getWall().getStartpoint().Y) * (((float)this.numericUpDownleftdim.Value) + (this.m_door.Doorwidth / 2f))) / num2;
-                PointH newPt = new PointH(this.m_door.getWall().getStartpoint().X + num3, this.m_door.getWall().getStartpoint().Y + num4);
+                float length = (float)CalTool.GetLineLength(this.m_door.insertPt, this.m_door.getWall().getStartpoint());
+                float xdim = ((this.m_door.insertPt.X - this.m_door.getWall().getStartpoint().X) * (((float)this.numericUpDownleftdim.Value) + (this.m_door.Doorwidth / 2f))) / length;
+                float ydim = ((this.m_door.insertPt.Y - this.m_door.getWall().getStartpoint().Y) * (((float)this.numericUpDownleftdim.Value) + (this.m_door.Doorwidth / 2f))) / length;
+                PointH moveto = new PointH(this.m_door.getWall().getStartpoint().X + xdim, this.m_door.getWall().getStartpoint().Y + ydim);
                 // The door body is shifted by the same delta as insertPt so they stay aligned. The
                 // delta is taken before insertPt is overwritten.
-                PointH newStart = new PointH(this.m_door.Center.X + (newPt.X - this.m_door.insertPt.X), this.m_door.Center.Y + (newPt.Y - this.m_door.insertPt.Y));
-                this.m_door.insertPt = newPt;
-                this.m_door.Move(newStart);
+                PointH baseto = new PointH(this.m_door.Center.X + (moveto.X - this.m_door.insertPt.X), this.m_door.Center.Y + (moveto.Y - this.m_door.insertPt.Y));
+                this.m_door.insertPt = moveto;
+                this.m_door.Move(baseto);
                 // The order is move, rebuild the door lines, then the wall openings, then redraw.
                 this.m_door.lineToDoor();
                 this.m_door.getWall().DoorToPts();
                 // The right gap is read from insertPt after it moves, so it shows the new
                 // position.
-                float num = ((float)CalTool.GetLineLength(this.m_door.getWall().getEndpoint(), this.m_door.insertPt)) - (this.m_door.Doorwidth / 2f);
-                if (((decimal)num) < this.numericUpDownrightdim.Minimum)
+                float dim2 = ((float)CalTool.GetLineLength(this.m_door.getWall().getEndpoint(), this.m_door.insertPt)) - (this.m_door.Doorwidth / 2f);
+                if (((decimal)dim2) < this.numericUpDownrightdim.Minimum)
                 {
-                    this.numericUpDownrightdim.Minimum = (decimal)num;
+                    this.numericUpDownrightdim.Minimum = (decimal)dim2;
                 }
-                if (((decimal)num) > this.numericUpDownrightdim.Maximum)
+                if (((decimal)dim2) > this.numericUpDownrightdim.Maximum)
                 {
-                    this.numericUpDownrightdim.Maximum = (decimal)num;
+                    this.numericUpDownrightdim.Maximum = (decimal)dim2;
                 }
-                this.numericUpDownrightdim.Value = (decimal)num;
+                this.numericUpDownrightdim.Value = (decimal)dim2;
                 this.m_scence.draw();
             }
         }
@@ -158,27 +158,27 @@ namespace GARVILIO
             }
             if (this.radioButtonrightdim.Checked)
             {
-                // If insertPt is on the end point, num2 is 0.
-                float num2 = (float)CalTool.GetLineLength(this.m_door.insertPt, this.m_door.getWall().getEndpoint());
-                float num3 = ((this.m_door.insertPt.X - this.m_door.getWall().getEndpoint().X) * (((float)this.numericUpDownrightdim.Value) + (this.m_door.Doorwidth / 2f))) / num2;
-                float num4 = ((this.m_door.insertPt.Y - this.m_door.getWall().getEndpoint().Y) * (((float)this.numericUpDownrightdim.Value) + (this.m_door.Doorwidth / 2f))) / num2;
-                PointH newPt = new PointH(this.m_door.getWall().getEndpoint().X + num3, this.m_door.getWall().getEndpoint().Y + num4);
-                PointH newStart = new PointH(this.m_door.Center.X + (newPt.X - this.m_door.insertPt.X), this.m_door.Center.Y + (newPt.Y - this.m_door.insertPt.Y));
-                this.m_door.insertPt = newPt;
-                this.m_door.Move(newStart);
+                // If insertPt is on the end point, length is 0.
+                float length = (float)CalTool.GetLineLength(this.m_door.insertPt, this.m_door.getWall().getEndpoint());
+                float xdim = ((this.m_door.insertPt.X - this.m_door.getWall().getEndpoint().X) * (((float)this.numericUpDownrightdim.Value) + (this.m_door.Doorwidth / 2f))) / length;
+                float ydim = ((this.m_door.insertPt.Y - this.m_door.getWall().getEndpoint().Y) * (((float)this.numericUpDownrightdim.Value) + (this.m_door.Doorwidth / 2f))) / length;
+                PointH moveto = new PointH(this.m_door.getWall().getEndpoint().X + xdim, this.m_door.getWall().getEndpoint().Y + ydim);
+                PointH baseto = new PointH(this.m_door.Center.X + (moveto.X - this.m_door.insertPt.X), this.m_door.Center.Y + (moveto.Y - this.m_door.insertPt.Y));
+                this.m_door.insertPt = moveto;
+                this.m_door.Move(baseto);
                 this.m_door.lineToDoor();
                 this.m_door.getWall().DoorToPts();
                 // The left gap is read after the move, so it reflects the new position.
-                float num = ((float)CalTool.GetLineLength(this.m_door.getWall().getStartpoint(), this.m_door.insertPt)) - (this.m_door.Doorwidth / 2f);
-                if (((decimal)num) < this.numericUpDownleftdim.Minimum)
+                float dim2 = ((float)CalTool.GetLineLength(this.m_door.getWall().getStartpoint(), this.m_door.insertPt)) - (this.m_door.Doorwidth / 2f);
+                if (((decimal)dim2) < this.numericUpDownleftdim.Minimum)
                 {
-                    this.numericUpDownleftdim.Minimum = (decimal)num;
+                    this.numericUpDownleftdim.Minimum = (decimal)dim2;
                 }
-                if (((decimal)num) > this.numericUpDownleftdim.Maximum)
+                if (((decimal)dim2) > this.numericUpDownleftdim.Maximum)
                 {
-                    this.numericUpDownleftdim.Maximum = (decimal)num;
+                    this.numericUpDownleftdim.Maximum = (decimal)dim2;
                 }
-                this.numericUpDownleftdim.Value = (decimal)num;
+                this.numericUpDownleftdim.Value = (decimal)dim2;
                 this.m_scence.draw();
             }
         }
@@ -217,42 +217,42 @@ namespace GARVILIO
         {
             if (this.m_door.getWall() != null)
             {
-                PointH pointh = new PointH();
-                PointH pointH = new PointH();
+                PointH center = new PointH();
+                PointH instart = new PointH();
                 // The two start corner points are projected onto the centreline. The one closer to
                 // the end point is kept, so the opening does not overlap either face's corner.
-                PointH closePt = CalTool.GetClosePt(this.m_door.getWall().getStartpoint(), this.m_door.getWall().getEndpoint(), this.m_door.getWall().getstart2point(), true);
-                PointH pointH3 = CalTool.GetClosePt(this.m_door.getWall().getStartpoint(), this.m_door.getWall().getEndpoint(), this.m_door.getWall().getstart1point(), true);
-                if (CalTool.GetLineLength(closePt, this.m_door.getWall().getEndpoint()) < CalTool.GetLineLength(pointH3, this.m_door.getWall().getEndpoint()))
+                PointH start2foot = CalTool.GetClosePt(this.m_door.getWall().getStartpoint(), this.m_door.getWall().getEndpoint(), this.m_door.getWall().getstart2point(), true);
+                PointH start1foot = CalTool.GetClosePt(this.m_door.getWall().getStartpoint(), this.m_door.getWall().getEndpoint(), this.m_door.getWall().getstart1point(), true);
+                if (CalTool.GetLineLength(start2foot, this.m_door.getWall().getEndpoint()) < CalTool.GetLineLength(start1foot, this.m_door.getWall().getEndpoint()))
                 {
-                    pointH = closePt;
+                    instart = start2foot;
                 }
                 else
                 {
-                    pointH = pointH3;
+                    instart = start1foot;
                 }
-                PointH pointH4 = new PointH();
+                PointH inend = new PointH();
                 // The same is done at the end, keeping the projection closer to the start.
-                PointH pointH5 = CalTool.GetClosePt(this.m_door.getWall().getStartpoint(), this.m_door.getWall().getEndpoint(), this.m_door.getWall().getend2point(), true);
-                PointH pointH7 = CalTool.GetClosePt(this.m_door.getWall().getStartpoint(), this.m_door.getWall().getEndpoint(), this.m_door.getWall().getend1point(), true);
-                if (CalTool.GetLineLength(pointH5, this.m_door.getWall().getStartpoint()) < CalTool.GetLineLength(pointH7, this.m_door.getWall().getStartpoint()))
+                PointH end2foot = CalTool.GetClosePt(this.m_door.getWall().getStartpoint(), this.m_door.getWall().getEndpoint(), this.m_door.getWall().getend2point(), true);
+                PointH end1foot = CalTool.GetClosePt(this.m_door.getWall().getStartpoint(), this.m_door.getWall().getEndpoint(), this.m_door.getWall().getend1point(), true);
+                if (CalTool.GetLineLength(end2foot, this.m_door.getWall().getStartpoint()) < CalTool.GetLineLength(end1foot, this.m_door.getWall().getStartpoint()))
                 {
-                    pointH4 = pointH5;
+                    inend = end2foot;
                 }
                 else
                 {
-                    pointH4 = pointH7;
+                    inend = end1foot;
                 }
-                pointh = new PointH((pointH.X + pointH4.X) / 2f, (pointH.Y + pointH4.Y) / 2f);
+                center = new PointH((instart.X + inend.X) / 2f, (instart.Y + inend.Y) / 2f);
                 // The midpoint is projected onto both face lines and averaged, so insertPt sits
                 // midway between the faces.
-                PointH pointH8 = CalTool.GetClosePt(this.m_door.getWall().getstart1point(), this.m_door.getWall().getend1point(), pointh, true);
-                PointH pointH9 = CalTool.GetClosePt(this.m_door.getWall().getstart2point(), this.m_door.getWall().getend2point(), pointh, true);
-                pointh = new PointH((pointH8.X + pointH9.X) / 2f, (pointH8.Y + pointH9.Y) / 2f);
-                this.m_door.insertPt = pointh.Clone();
+                PointH face1foot = CalTool.GetClosePt(this.m_door.getWall().getstart1point(), this.m_door.getWall().getend1point(), center, true);
+                PointH face2foot = CalTool.GetClosePt(this.m_door.getWall().getstart2point(), this.m_door.getWall().getend2point(), center, true);
+                center = new PointH((face1foot.X + face2foot.X) / 2f, (face1foot.Y + face2foot.Y) / 2f);
+                this.m_door.insertPt = center.Clone();
                 // The width is the distance between the two kept projections. Only insertPt and
                 // the text box change here. The door body is not moved.
-                this.textboxwidth.Text = CalTool.GetLineLength(pointH, pointH4).ToString();
+                this.textboxwidth.Text = CalTool.GetLineLength(instart, inend).ToString();
             }
         }
 
