@@ -223,9 +223,9 @@ namespace GARVILIO
             DOOR obj = new DOOR(m_scene, m_name);
             this.CopyBase(obj);
 
-            Wall orgWall = (Wall)m_scene.getcurhouse().FindCloneByFater(getWall());
+            Wall copyWall = (Wall)m_scene.getcurhouse().FindCloneByFater(getWall());
 
-            obj.setWall(orgWall);
+            obj.setWall(copyWall);
             obj.Door = this.Door.clone();
 
 
@@ -277,9 +277,9 @@ namespace GARVILIO
 
             obj.DoorThickness = this.DoorThickness;
             obj.lineToDoor();
-            orgWall.addDoor(obj);
+            copyWall.addDoor(obj);
 
-            orgWall.DoorToPts();
+            copyWall.DoorToPts();
             return obj;
         }
         
@@ -838,10 +838,10 @@ namespace GARVILIO
         /// </summary>
         public PointH CalVectorPoint(PointH Vectstart, PointH Vectend, PointH startPt)
         {
-            PointH HitPt = new PointH();//鼠标偏移量
-            HitPt.X = startPt.X + Vectend.X - Vectstart.X;
-            HitPt.Y = startPt.Y + Vectend.Y - Vectstart.Y;
-            return HitPt;
+            PointH movedPt = new PointH();//鼠标偏移量
+            movedPt.X = startPt.X + Vectend.X - Vectstart.X;
+            movedPt.Y = startPt.Y + Vectend.Y - Vectstart.Y;
+            return movedPt;
         }
         /// <summary>
         /// Moves only the body and the centre. The insert point and the corners stay put until
@@ -1203,7 +1203,7 @@ namespace GARVILIO
 
             m_end1.X = m_end.X + x;
             m_end1.Y = m_end.Y - y;
-            PointF p1 = new PointF();
+            PointF foot = new PointF();
 
             if (CalTool.GetLengthPtToLine(m_start, m_end, Center) == 0)
             {
@@ -1215,12 +1215,12 @@ namespace GARVILIO
             }
 
             float d = CalTool.GetLengthPtToLine(m_start, m_end, Center);
-            p1 = CalTool.GetClosePt(m_start, m_end, Center, false);
-            PointF p11 = new PointF(Center.X + ((Center.X - p1.X) * DoorThickness / (d * 2)) + (m_start.X - p1.X), Center.Y + ((Center.Y - p1.Y) * DoorThickness / (d * 2)) + (m_start.Y - p1.Y));
-            PointF p2 = new PointF(Center.X + ((Center.X - p1.X) * DoorThickness / (d * 2)) + (m_end.X - p1.X), Center.Y + ((Center.Y - p1.Y) * DoorThickness / (d * 2)) + (m_end.Y - p1.Y));
-            PointF p3 = new PointF(Center.X + ((p1.X - Center.X) * DoorThickness / (d * 2)) + (m_start.X - p1.X), Center.Y + ((p1.Y - Center.Y) * DoorThickness / (d * 2)) + (m_start.Y - p1.Y));
-            PointF p4 = new PointF(Center.X + ((p1.X - Center.X) * DoorThickness / (d * 2)) + (m_end.X - p1.X), Center.Y + ((p1.Y - Center.Y) * DoorThickness / (d * 2)) + (m_end.Y - p1.Y));
-            pts[0] = p11;
+            foot = CalTool.GetClosePt(m_start, m_end, Center, false);
+            PointF p1 = new PointF(Center.X + ((Center.X - foot.X) * DoorThickness / (d * 2)) + (m_start.X - foot.X), Center.Y + ((Center.Y - foot.Y) * DoorThickness / (d * 2)) + (m_start.Y - foot.Y));
+            PointF p2 = new PointF(Center.X + ((Center.X - foot.X) * DoorThickness / (d * 2)) + (m_end.X - foot.X), Center.Y + ((Center.Y - foot.Y) * DoorThickness / (d * 2)) + (m_end.Y - foot.Y));
+            PointF p3 = new PointF(Center.X + ((foot.X - Center.X) * DoorThickness / (d * 2)) + (m_start.X - foot.X), Center.Y + ((foot.Y - Center.Y) * DoorThickness / (d * 2)) + (m_start.Y - foot.Y));
+            PointF p4 = new PointF(Center.X + ((foot.X - Center.X) * DoorThickness / (d * 2)) + (m_end.X - foot.X), Center.Y + ((foot.Y - Center.Y) * DoorThickness / (d * 2)) + (m_end.Y - foot.Y));
+            pts[0] = p1;
             pts[1] = p2;
             pts[2] = p4;
             pts[3] = p3;

@@ -476,9 +476,9 @@ namespace GARVILIO
                     // The scale factors are the new size over the old size. Example: a width going
                     // from 900 to 1000 gives 1.111. Width is passed first because the door's width
                     // runs along its body's x axis.
-                    float movescalex=m_cur.DoorThickness/beforethickness;
-                    float movescaley=m_cur.Doorwidth/beforewidth;
-                    m_cur.scale(movescaley,movescalex);
+                    float movescaley=m_cur.DoorThickness/beforethickness;
+                    float movescalex=m_cur.Doorwidth/beforewidth;
+                    m_cur.scale(movescalex,movescaley);
                     // The centre is placed at half of (door thickness - wall thickness) from the
                     // insertion point, in its current direction. Example: 280 door in a 240 wall
                     // gives 20. A zero distance has no direction, so the door is not moved.
